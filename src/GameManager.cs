@@ -180,6 +180,7 @@ public class GameManager : MonoBehaviour
                 if(Stats.Player1 == "melee")
                 {
                     GameObject p1GO = Instantiate(player1Melee, positionArray[0], Quaternion.Euler(0, 0, 0));
+                    GetComponent<CameraController>().player1 = p1GO;
                     Player p1Start = p1GO.GetComponent<Player>();
                     // pNumber sets the health bar colour and is what RoundOver receives as the
                     // loser.
@@ -189,6 +190,7 @@ public class GameManager : MonoBehaviour
                 if(Stats.Player1 == "ranged")
                 {
                     GameObject p1GO = Instantiate(player1Ranged, positionArray[0], Quaternion.Euler(0, 0, 0));
+                    GetComponent<CameraController>().player1 = p1GO;
                     Player p1Start = p1GO.GetComponent<Player>();
                     p1Start.pNumber = 1;
                     isPlayer1 = false; 
@@ -201,6 +203,7 @@ public class GameManager : MonoBehaviour
                 if(Stats.Player2 == "melee")
                 {
                     GameObject p1GO = Instantiate(player1Melee, positionArray[0], Quaternion.Euler(0, 0, 0));
+                    GetComponent<CameraController>().player1 = p1GO;
                     Player p1Start = p1GO.GetComponent<Player>();
                     p1Start.pNumber = 2;
                     isPlayer1 = false; 
@@ -208,6 +211,7 @@ public class GameManager : MonoBehaviour
                 if(Stats.Player2 == "ranged")
                 {
                     GameObject p1GO = Instantiate(player1Ranged, positionArray[0], Quaternion.Euler(0, 0, 0));
+                    GetComponent<CameraController>().player1 = p1GO;
                     Player p1Start = p1GO.GetComponent<Player>();
                     p1Start.pNumber = 2;
                     isPlayer1 = false; 
@@ -220,12 +224,14 @@ public class GameManager : MonoBehaviour
                 if(Stats.Player2 == "melee")
                 {
                     GameObject p2GO = Instantiate(player2Melee, positionArray[1], Quaternion.Euler(0, 0, 0));
+                    GetComponent<CameraController>().player2 = p2GO;
                     Player p2Start = p2GO.GetComponent<Player>();
                     p2Start.pNumber = 2;
                 }
                 if(Stats.Player2 == "ranged")
                 {
                     GameObject p2GO = Instantiate(player2Ranged, positionArray[1], Quaternion.Euler(0, 0, 0));
+                    GetComponent<CameraController>().player2 = p2GO;
                     Player p2Start = p2GO.GetComponent<Player>();
                     p2Start.pNumber = 2;
                 }
@@ -236,6 +242,7 @@ public class GameManager : MonoBehaviour
                 if(Stats.Player3 == "melee")
                 {
                     GameObject p1GO = Instantiate(player1Melee, positionArray[0], Quaternion.Euler(0, 0, 0));
+                    GetComponent<CameraController>().player1 = p1GO;
                     Player p1Start = p1GO.GetComponent<Player>();
                     p1Start.pNumber = 3;
                     isPlayer1 = false; 
@@ -243,6 +250,7 @@ public class GameManager : MonoBehaviour
                 if(Stats.Player3 == "ranged")
                 {
                     GameObject p1GO = Instantiate(player1Ranged, positionArray[0], Quaternion.Euler(0, 0, 0));
+                    GetComponent<CameraController>().player1 = p1GO;
                     Player p1Start = p1GO.GetComponent<Player>();
                     p1Start.pNumber = 3;
                     isPlayer1 = false; 
@@ -255,12 +263,14 @@ public class GameManager : MonoBehaviour
                 if(Stats.Player3 == "melee")
                 {
                     GameObject p2GO = Instantiate(player2Melee, positionArray[1], Quaternion.Euler(0, 0, 0));
+                    GetComponent<CameraController>().player2 = p2GO;
                     Player p2Start = p2GO.GetComponent<Player>();
                     p2Start.pNumber = 3;
                 }
                 if(Stats.Player3 == "ranged")
                 {
                     GameObject p2GO = Instantiate(player2Ranged, positionArray[1], Quaternion.Euler(0, 0, 0));
+                    GetComponent<CameraController>().player2 = p2GO;
                     Player p2Start = p2GO.GetComponent<Player>();
                     p2Start.pNumber = 3;
                 }
@@ -271,12 +281,14 @@ public class GameManager : MonoBehaviour
                 if(Stats.Player4 == "melee")
                 {
                     GameObject p2GO = Instantiate(player2Melee, positionArray[1], Quaternion.Euler(0, 0, 0));
+                    GetComponent<CameraController>().player2 = p2GO;
                     Player p2Start = p2GO.GetComponent<Player>();
                     p2Start.pNumber = 4;
                 }
                 if(Stats.Player4 == "ranged")
                 {
                     GameObject p2GO = Instantiate(player2Ranged, positionArray[1], Quaternion.Euler(0, 0, 0));
+                    GetComponent<CameraController>().player2 = p2GO;
                     Player p2Start = p2GO.GetComponent<Player>();
                     p2Start.pNumber = 4;
                 }
