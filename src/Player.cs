@@ -137,6 +137,7 @@ public class Player : MonoBehaviour
         {
             curHp = maxHp;
         }
+        healthbar.fillAmount = (float)curHp / (float)maxHp;
 
         //Ranged Attack
         if (Input.GetButtonDown(buttonRanged) && canRanged == true)
@@ -243,7 +244,7 @@ public class Player : MonoBehaviour
         while(0.02f > timer)
         {
             timer += Time.deltaTime;
-            rigidbody.AddForce(new Vector3(transform.position.x, transform.position.y + 400, transform.position.z));
+            rigidbody.AddForce(new Vector3(0, 400, 0));
         }
         
         if(dmg > 0)
@@ -251,13 +252,16 @@ public class Player : MonoBehaviour
             // Only positive damage gives invulnerability; with 2 seconds set, that is 1 second.
             yield return new WaitForSeconds(invincibleFrames/2);
         }
-        hurt = false;
+        // A shield raised during the invincibility keeps blocking damage.
+        hurt = isShielding;
     }
     /// <summary>
-    /// Locks movement and blocks damage briefly after an attack, halving current velocity.
+    /// Locks movement and blocks damage briefly after an attack, halving current velocity. It
+    /// leaves damage blocked if a hit or the shield already blocked it.
     /// </summary>
     IEnumerator Frozen(float frozen)
     {
+        bool wasHurt = hurt;
         canMove = false;
         hurt = true;
         rigidbody.velocity = rigidbody.velocity/2;
@@ -265,7 +269,10 @@ public class Player : MonoBehaviour
         yield return new WaitForSeconds(frozen);
 
         canMove = true;
-        hurt = false;
+        if(wasHurt == false)
+        {
+            hurt = isShielding;
+        }
     }
 
     IEnumerator Slow(float slow)

@@ -307,6 +307,8 @@ public class DamageTests : GameTest
         player.Damage(2);
         Assert.Equal(4, player.curHp);
         Assert.Equal(4f / 6, player.healthbar.fillAmount, 4);
+        Assert.Equal(0, Body(player).velocity.x);
+        Assert.Equal(8, Body(player).velocity.y, 4);
         Do("frames 45");
         player.Damage(2);
         Assert.Equal(4, player.curHp);
@@ -340,6 +342,24 @@ public class ShieldTests : GameTest
         Do("frames 500", "press Player1AltAttack", "frames 1");
         Assert.True(player.isShielding);
     }
+
+    [Fact]
+    public void NeitherAnAttackNorTheEndOfAHitsInvincibilityLowersTheShieldOrTheInvincibility()
+    {
+        Level("Ranged", "Ranged");
+        Player player = Fighter(1);
+        player.Damage(2);
+        Do("frames 30", "press Player1Attack", "frames 15");
+        player.Damage(2);
+        Assert.Equal(4, player.curHp);
+
+        Do("press Player1AltAttack", "frames 20");
+        player.Damage(2);
+        Assert.Equal(4, player.curHp);
+        Do("frames 40", "press Player1Attack", "frames 15");
+        player.Damage(2);
+        Assert.Equal(4, player.curHp);
+    }
 }
 
 public class HealthPackTests : GameTest
@@ -355,6 +375,7 @@ public class HealthPackTests : GameTest
         pack.transform.position = player.transform.position;
         Do("frames 1");
         Assert.Equal(4, player.curHp);
+        Assert.Equal(4f / 6, player.healthbar.fillAmount, 4);
         Assert.DoesNotContain(pack, Engine.objects);
 
         player.curHp = 5;
